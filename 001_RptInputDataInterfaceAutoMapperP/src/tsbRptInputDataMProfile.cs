@@ -10,14 +10,14 @@ namespace RptInputData.Interface.AutoMapperProfile
     public class tsbRptInputDataMProfile : Profile
     {
         /// <summary>
-        /// Registers on the static Mapper, so rules apply app-wide once this profile loads.
+        /// The static Mapper takes these rules app-wide once it is initialised with this profile.
         /// </summary>
-        protected override void Configure()
+        public tsbRptInputDataMProfile()
         {
             // Both directions are needed; AutoMapper only maps the type pairs registered, so
             // dropping either breaks that conversion.
-            Mapper.CreateMap<tsbRptInputDataM, tsbRptInputDataMDTO>();
-            Mapper.CreateMap<tsbRptInputDataMDTO, tsbRptInputDataM>();
+            CreateMap<tsbRptInputDataM, tsbRptInputDataMDTO>();
+            CreateMap<tsbRptInputDataMDTO, tsbRptInputDataM>();
         }
     }
 }

@@ -1,6 +1,7 @@
 using AutoMapper;
+using RptInputData.Domain;
 using RptInputData.Domain.DTOs;
-using RptInputData.Interface.Responsitory;
+using RptInputData.Interface.Repository;
 using RptInputData.Interface.Service;
 using System;
 using System.Collections.Generic;
@@ -26,6 +27,39 @@ namespace RptInputData.Service
             vQuery = vQuery.Skip(pPageIndex * pPageSize).Take(pPageSize);
 
             return Mapper.Map<IEnumerable<tsbRptInputDataMDTO>>(vQuery);
+        }
+
+        /// <summary>
+        /// 新增資料
+        /// </summary>
+        public void NewData(IEnumerable<tsbRptInputDataMDTO> pDTOs)
+        {
+            foreach (var vEntity in Mapper.Map<IEnumerable<tsbRptInputDataM>>(pDTOs))
+                _tsbRptInputDataMRepository.Insert(vEntity);
+        }
+
+        /// <summary>
+        /// 以鍵值修改資料
+        /// </summary>
+        public void EditData(IEnumerable<tsbRptInputDataMDTO> pDTOs, int tsbDecideSeq, int tsbApplyNo, int tsbYear, int tsbApplySeq, int tsbDecideNo)
+        {
+            foreach (var vEntity in Mapper.Map<IEnumerable<tsbRptInputDataM>>(pDTOs))
+            {
+                vEntity.tsbDecideSeq = tsbDecideSeq;
+                vEntity.tsbApplyNo = tsbApplyNo;
+                vEntity.tsbYear = tsbYear;
+                vEntity.tsbApplySeq = tsbApplySeq;
+                vEntity.tsbDecideNo = tsbDecideNo;
+                _tsbRptInputDataMRepository.Update(vEntity, "", "");
+            }
+        }
+
+        /// <summary>
+        /// 以鍵值刪除資料
+        /// </summary>
+        public void DeleteDataByKeys(int tsbDecideSeq, int tsbApplyNo, int tsbYear, int tsbApplySeq, int tsbDecideNo)
+        {
+            _tsbRptInputDataMRepository.Delete(new tsbRptInputDataM { tsbDecideSeq = tsbDecideSeq, tsbApplyNo = tsbApplyNo, tsbYear = tsbYear, tsbApplySeq = tsbApplySeq, tsbDecideNo = tsbDecideNo }, "");
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace RptInputData.Repository
 /// <summary>
 /// tsbRptInputDataM 統計資料維護檔 資料存取類別 (Repository Pattern)
 /// </summary>
-public class tsbRptInputDataMRepository : GenericADORepository<tsbRptInputDataM>, IDisposable
+public class tsbRptInputDataMRepository : GenericADORepository<tsbRptInputDataM>, ItsbRptInputDataMRepository, IDisposable
 {
 
 

@@ -3,7 +3,7 @@
 using Core.BaseForm;
 using Core.Model;
 using DB.SystemData.DAT;
-using Microsoft.Practices.Unity;
+using Unity;
 using MyLibrary;
 using RptInputData.Domain.DTOs;
 using RptInputData.Interface.Service;

@@ -6,16 +6,15 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Transactions;
-using Microsoft.Practices.Unity;
+using Unity;
 
 using MyLibrary;
 using ToolsFun;
 
 using RptInputData.Domain;
-using tsbRptInputDataMT.Interface.Service;
+using RptInputData.Interface.Service;
 using tsbRptInputDataDtlT.Interface.Service;
 using tsbRptInputDataDtlT.Domain.DTOs;
-using tsbRptInputDataMT.Domain;
 using RptInputData.Biz;
 using System.Data;
 using shareFunction01;
@@ -289,9 +288,9 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                     if (formStatus == "New")
                     {
 
-                        tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO dto = this.GetData();
+                        RptInputData.Domain.DTOs.tsbRptInputDataMDTO dto = this.GetData();
 
-                        List<tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO> _DTOS = new List<tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO>();
+                        List<RptInputData.Domain.DTOs.tsbRptInputDataMDTO> _DTOS = new List<RptInputData.Domain.DTOs.tsbRptInputDataMDTO>();
                         _DTOS.Add(dto);
                         _tsbRptInputDataMService.NewData(_DTOS);
 
@@ -323,9 +322,9 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                     }
                     else
                     {
-                        tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO dto = this.GetData();
+                        RptInputData.Domain.DTOs.tsbRptInputDataMDTO dto = this.GetData();
 
-                        List<tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO> _DTOS = new List<tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO>();
+                        List<RptInputData.Domain.DTOs.tsbRptInputDataMDTO> _DTOS = new List<RptInputData.Domain.DTOs.tsbRptInputDataMDTO>();
                         _DTOS.Add(dto);
                         _tsbRptInputDataMService.EditData(_DTOS, tsbDecideSeq, tsbApplyNo, tsbYear, tsbApplySeq, tsbDecideNo);
 
@@ -423,12 +422,12 @@ setTimeout(function(){
             }
         }
 
-        public tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO GetData()
+        public RptInputData.Domain.DTOs.tsbRptInputDataMDTO GetData()
         {
             Dictionary<string, string> tmpDI = new Dictionary<string, string>();
             FormView1.GetControlsValue(tmpDI);
 
-            tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO _tsbRptInputDataM = new tsbRptInputDataMT.Domain.DTOs.tsbRptInputDataMDTO();
+            RptInputData.Domain.DTOs.tsbRptInputDataMDTO _tsbRptInputDataM = new RptInputData.Domain.DTOs.tsbRptInputDataMDTO();
             _tsbRptInputDataM.tsbYear = tsbYear;
             _tsbRptInputDataM.tsbApplyNo = tsbApplyNo;
             _tsbRptInputDataM.tsbApplySeq = tsbApplySeq;

@@ -1,0 +1,28 @@
+-- Sample data for the stand-in database (year 114, unit A01 as the sign-in stand-in in Web.config).
+INSERT INTO SYSROLELIMITM VALUES ('ADMIN', 'RPID01', 'mod=2');
+INSERT INTO SYSROLELIMITM VALUES ('USER', 'RPID02', 'mod=1');
+INSERT INTO codDepartName VALUES ('A01', '社會處');
+INSERT INTO codDepartName VALUES ('A02', '文化處');
+INSERT INTO codPlanCode VALUES (114, '10', '社會福利', 1, 1);
+INSERT INTO codPlanCode VALUES (114, '1001', '社區照顧', 2, 99);
+INSERT INTO codPlanCode VALUES (114, '1002', '青年輔導', 2, 99);
+INSERT INTO codPlanCode VALUES (113, '1001', '社區照顧(113)', 2, 99);
+INSERT INTO codOutlayCode VALUES (114, '0437', '對團體之捐助');
+INSERT INTO codOutlayCode VALUES (114, '0300', '業務費');
+INSERT INTO tsbPayee VALUES ('P01', '1');
+INSERT INTO tsbPayee VALUES ('P02', '2');
+INSERT INTO tsbApply VALUES (114, 1, '府社字第1140001號', 114, '1001', '社區關懷據點補助', 'A01', 'U001');
+INSERT INTO tsbApply VALUES (114, 2, '府社字第1140002號', 114, '1002', '青年創業輔導補助', 'A01', 'U002');
+INSERT INTO tsbApply VALUES (114, 3, '府文字第1140003號', 114, '1001', '藝文活動補助', 'A02', 'U003');
+INSERT INTO tsbDecide VALUES (114, 1, 1, '2025-03-10');
+INSERT INTO tsbDecide VALUES (114, 2, 1, '2025-04-15');
+INSERT INTO tsbDecide VALUES (114, 3, 1, '2025-05-01');
+INSERT INTO tsbDecideDtl VALUES (114, 1, 1, 1, 1, NULL, '0437', 'P01', '社區發展協會', 500000, '1');
+INSERT INTO tsbDecideDtl VALUES (114, 1, 2, 1, 2, '1002', '0437', NULL, '長青關懷協會', 300000, '0');
+INSERT INTO tsbDecideDtl VALUES (114, 2, 1, 1, 1, NULL, '0437', 'P01', '青年創業協會', 200000, '2');
+INSERT INTO tsbDecideDtl VALUES (114, 2, 2, 1, 2, NULL, '0300', 'P01', '青年創業協會', 50000, '1');
+INSERT INTO tsbDecideDtl VALUES (114, 2, 3, 1, 3, NULL, '0437', 'P02', '市立國中', 80000, '1');
+INSERT INTO tsbDecideDtl VALUES (114, 3, 1, 1, 1, NULL, '0437', NULL, '藝文協會', 150000, '1');
+INSERT INTO tsbRptInputDataM VALUES (114, 1, 1, 1, 1, 1500, 300, NULL, NULL, NULL, NULL, '2025-03-15', '2025-06-30');
+INSERT INTO tsbRptInputDataDtl VALUES (114, 1, 1, 1, 1, '縣政府', 1000);
+INSERT INTO tsbRptInputDataDtl VALUES (114, 1, 1, 1, 1, '鄉公所', 500);
