@@ -21,6 +21,8 @@ var MyLibraryJs = {
 };
 
 document.addEventListener('DOMContentLoaded', function () {
+    // Mono marks a disabled list only with this class: disable it as IIS's markup does.
+    document.querySelectorAll('select.aspNetDisabled').forEach(function (s) { s.disabled = true; });
     var div = document.querySelector('.pagination');
     if (!div) return;
     var index = +div.getAttribute('PageIndex'), size = +div.getAttribute('PageSize'), count = +div.getAttribute('ItemsCount');

@@ -527,9 +527,8 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
             txttsbPayeeName_RPID.Text = "";
             ddltsbPlanCode_RPID.SelectedValue = "";
             ddlSetupStatus_RPID.SelectedValue = "";
-            // An empty dictionary makes Page_Load rebuild the search from the now-cleared controls
-            // on the next request.
-            SearchValue = new Dictionary<string, string>();
+            // The search is rebuilt from the now-cleared controls, so the unit and date still apply.
+            SearchValue = GetSearchData();
 
 
         }
@@ -582,7 +581,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                         if (pageRegex.IsMatch(UrlWithIndex)) UrlWithIndex = pageRegex.Replace(UrlWithIndex, "pageIndex=0");
 
                     }
-                    hlkSelect.NavigateUrl = Server.HtmlEncode(UrlWithIndex);
+                    hlkSelect.NavigateUrl = UrlWithIndex;
                 }
 
                 // hlkSelect is null here if the row template has no such control.
