@@ -53,14 +53,14 @@ namespace RptInputData.Tests
         }
 
         /// <summary>A decision item of year 114 (application pApplyNo, item pSeq), approved unless its codes say otherwise.</summary>
-        public void Item(int pApplyNo, int pSeq, string pUnit, string pOutlay = "0437", string pPayeeNo = null, string pCaseKind = "1", string pDate = "2025-03-10")
+        public void Item(int pApplyNo, int pSeq, string pUnit, string pOutlay = "04379", string pPayeeNo = null, string pCaseKind = "1", string pDate = "2025-03-10")
         {
             Exec(string.Format(@"
 INSERT OR IGNORE INTO codDepartName VALUES ('{2}', 'Unit {2}');
-INSERT OR IGNORE INTO codPlanCode VALUES (114, '1001', 'Plan 1001', 2, 99);
-INSERT OR IGNORE INTO codOutlayCode VALUES (114, '0437', 'Grant');
+INSERT OR IGNORE INTO codPlanCode VALUES (114, '7001', 'Plan 7001', 2, 99);
+INSERT OR IGNORE INTO codOutlayCode VALUES (114, '04379', 'Grant');
 INSERT OR IGNORE INTO tsbPayee VALUES ('PK2', '2');
-INSERT OR IGNORE INTO tsbApply VALUES (114, {0}, 'W{0}', 114, '1001', 'Trust {0}', '{2}', 'U{0}');
+INSERT OR IGNORE INTO tsbApply VALUES (114, {0}, 'W{0}', 114, '7001', 'Trust {0}', '{2}', 'U{0}');
 INSERT OR IGNORE INTO tsbDecide VALUES (114, {0}, 1, '{6}');
 INSERT INTO tsbDecideDtl VALUES (114, {0}, {1}, 1, {1}, NULL, '{3}', {4}, 'Payee {0}-{1}', 1000, '{5}');",
                 pApplyNo, pSeq, pUnit, pOutlay, pPayeeNo == null ? "NULL" : "'" + pPayeeNo + "'", pCaseKind, pDate));

@@ -76,11 +76,10 @@ namespace RptInputData.Tests
             Assert.Equal("100-1:0 100-2:1 101-1:0 102-1:0", Keys(List("S1")));
             Assert.Equal("100-1:0 100-2:1", Keys(List("S1", "tsbDecideDate_RPID", "114/6/30")));
             Assert.Equal("100-2:1", Keys(List("S1", "SetupStatus_RPID", "1")));
-            foreach (var key in new[] { "tsbApplyWordNum_RPID:W101", "tsbWorkUserNo_RPID:U101", "tsbTrustSubsidyName_RPID:Trust 101", "tsbPayeeName_RPID:Payee 101", "tsbPlanCode_RPID:1001" })
-            {
-                var rows = List("S1", key.Split(':')[0], key.Split(':')[1]);
-                Assert.True(key.EndsWith("1001") ? rows.Count == 4 : Keys(rows) == "101-1:0", key);
-            }
+            foreach (var key in new[] { "tsbApplyWordNum_RPID:W101", "tsbWorkUserNo_RPID:U101", "tsbTrustSubsidyName_RPID:Trust 101", "tsbPayeeName_RPID:Payee 101" })
+                Assert.Equal("101-1:0", Keys(List("S1", key.Split(':')[0], key.Split(':')[1])));
+            Assert.Equal(4, List("S1", "tsbPlanCode_RPID", "7001").Count);
+            Assert.Empty(List("S1", "tsbPlanCode_RPID", "7002"));
 
             int total;
             Assert.Equal(3, List("S1", 0, 3, out total).Count);
@@ -130,7 +129,7 @@ namespace RptInputData.Tests
             _db.Record(300, 2);
 
             var none = DataToEntity.ToList<tsbRptInputDataMDTO>(new RptInputDataMBase01().getJoinData(114, 300, 1, 1, 1)).Single();
-            Assert.Equal(new object[] { "1001 Plan 1001", "Trust 300", "0437 Grant", "Payee 300-1", 0, 0, null, null },
+            Assert.Equal(new object[] { "7001 Plan 7001", "Trust 300", "04379 Grant", "Payee 300-1", 0, 0, null, null },
                 new object[] { none.PlanName, none.tsbTrustSubsidyName, none.oulOutlayName, none.tsbPayeeName, none.tsbOtherNumTot, none.tsbSelfNum, none.tsbStartDate, none.tsbEndDate });
 
             var set = DataToEntity.ToList<tsbRptInputDataMDTO>(new RptInputDataMBase01().getJoinData(114, 300, 2, 1, 2)).Single();
