@@ -32,9 +32,9 @@
             選取的機關：<asp:TextBox ID="txttsbShareOrgName" runat="server" />
             分攤捐助款機關名稱：<asp:TextBox ID="txttsbShareOrgNameEdit" runat="server" />
             金額：<asp:TextBox ID="txttsbOtherNum" runat="server" />
-            <asp:Button ID="btnAddRptInputDataDtl" runat="server" Text="新增" OnClick="btnAddRptInputDataDtl_Click" />
-            <asp:Button ID="btnModifyRptInputDataDtl" runat="server" Text="修改" OnClick="btnModifyRptInputDataDtl_Click" />
-            <asp:Button ID="btnDeleteRptInputDataDtl" runat="server" Text="刪除" OnClick="btnDeleteRptInputDataDtl_Click" />
+            <asp:Button ID="btnAddRptInputDataDtl" runat="server" formnovalidate="formnovalidate" Text="新增" OnClick="btnAddRptInputDataDtl_Click" />
+            <asp:Button ID="btnModifyRptInputDataDtl" runat="server" formnovalidate="formnovalidate" Text="修改" OnClick="btnModifyRptInputDataDtl_Click" />
+            <asp:Button ID="btnDeleteRptInputDataDtl" runat="server" formnovalidate="formnovalidate" Text="刪除" OnClick="btnDeleteRptInputDataDtl_Click" />
         </asp:Panel>
         <asp:GridView ID="GridView1" runat="server" AutoGenerateColumns="false">
             <Columns>
@@ -45,9 +45,9 @@
         </asp:GridView>
         <asp:Panel ID="divPagination" runat="server" />
         <asp:Panel ID="Panel1" runat="server">
-            <asp:Button ID="btnDelete" runat="server" Text="刪除" OnClick="btnDelete_Click" />
+            <asp:Button ID="btnDelete" runat="server" formnovalidate="formnovalidate" Text="刪除" OnClick="btnDelete_Click" />
             <asp:Button ID="btnSave" runat="server" Text="儲存" OnClick="btnSave_Click" />
-            <asp:Button ID="btnClose" runat="server" Text="關閉" OnClick="btnClose_Click1" />
+            <asp:Button ID="btnClose" runat="server" formnovalidate="formnovalidate" Text="關閉" OnClick="btnClose_Click1" />
         </asp:Panel>
     </form>
 </body>
