@@ -13,7 +13,7 @@ if [ ! -f "$DB" ]; then
     sqlite3 "$DB" < "$ROOT/006_RptInputDataWeb/schema.sql"
     sqlite3 "$DB" < "$ROOT/stubs/sample.sql"
 fi
-sed -e "s#@PORT@#$PORT#g; s#@FCGI@#$((PORT + 1))#g; s#@WEB@#$WEB#g; s#@ROOT@#$ROOT#g; s#@RUN@#$RUN#g" "$ROOT/stubs/nginx.conf" > "$RUN/nginx.conf"
+sed -e "s#@PORT@#$PORT#g; s#@FCGI@#$((PORT + 1))#g; s#@WEB@#$WEB#g; s#@ROOT@#$ROOT#g; s#@RUN@#$RUN#g; s#@USER@#$(id -un)#g" "$ROOT/stubs/nginx.conf" > "$RUN/nginx.conf"
 fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:$((PORT + 1)) > "$RUN/fastcgi.log" 2>&1 &
 FCGI=$!
 trap 'kill $FCGI 2>/dev/null' EXIT

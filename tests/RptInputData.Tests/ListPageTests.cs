@@ -126,6 +126,8 @@ INSERT OR IGNORE INTO codDepartName VALUES ('H2', 'Unit H2');");
             _db.Record(9700, 2);
 
             ListUnit("H7");
+            Assert.Contains("title=\"114_9700_1_1_1_New\"", _browser.Html);
+            Assert.Contains("title=\"114_9700_2_1_2_Edit\"", _browser.Html);
             var seqs = _browser.Column("lbltsbApplySeq").Split(' ').ToList();
             _browser.Post("__EVENTTARGET", "GridView1", "__EVENTARGUMENT", "Select$" + seqs.IndexOf("1"));
             Assert.Contains("OpenModifyWindow('New','tsbYear=114&tsbApplyNo=9700&tsbApplySeq=1&tsbDecideNo=1&tsbDecideSeq=1');", _browser.Html);

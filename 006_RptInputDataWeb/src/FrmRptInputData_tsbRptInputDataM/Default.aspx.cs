@@ -589,7 +589,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
                 string strMod = "";
 
-                if (DataItem.SetupStatus =="X")
+                if (DataItem.SetupStatus =="0")
                     strMod = "New";
                 else
                     strMod = "Edit";
