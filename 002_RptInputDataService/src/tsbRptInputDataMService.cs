@@ -85,7 +85,7 @@ namespace RptInputData.Service
                 if (pSearchValue.ContainsKey(vKey) && !string.IsNullOrEmpty(pSearchValue[vKey]))
                 {
                     int vIndex = pSearchValue[vKey].IndexOf("/");
-                    string vYear = pSearchValue[vKey].Substring(0, vIndex);
+                    string vYear = vIndex < 0 ? pSearchValue[vKey] : pSearchValue[vKey].Substring(0, vIndex);
 
                     string vStatDate = vYear + "/01/01";
                     vStatDate = vStatDate.StrToDate();

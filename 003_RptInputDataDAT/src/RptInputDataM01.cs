@@ -23,7 +23,7 @@ SELECT AP.tsbApplyNo,
        AP.tsbApplyWordNum, 
        DCD.tsbDecideSeq, 
        DCD.tsbpayeename, 
-       AP.tsbplanCode + ' ' 
+       ISNULL(DCD.tsbPlanCode, AP.tsbPlanCode) + ' ' 
        + Isnull(PD.plnplanname, '')   AS PlanName, 
        AP.tsbtrustsubsidyname, 
        DCD.tsbOutlayCode + ' ' 

@@ -88,6 +88,10 @@ INSERT OR IGNORE INTO codDepartName VALUES ('H2', 'Unit H2');");
             Assert.Equal("Default.aspx?MenuID=RPID01&amp;pageIndex=1&amp;selectedIndex=1", link);
             _browser.Get(link.Replace("&amp;", "&"));
             Assert.Contains("id=\"GridView1_ctl03_hlkSelect_1\" href=\"/FrmRptInputData_tsbRptInputDataM/Default.aspx?MenuID=RPID01&amp;pageIndex=1&amp;selectedIndex=1\">V", _browser.Html);
+
+            _browser.Get("Default.aspx?MenuID=RPID01&pageIndex=12&selectedIndex=12");
+            _browser.Click("btnList");
+            Assert.Contains("id=\"GridView1_ctl03_hlkSelect_1\" href=\"/FrmRptInputData_tsbRptInputDataM/Default.aspx?MenuID=RPID01&amp;pageIndex=0&amp;selectedIndex=1\"", _browser.Html);
         }
 
         [Fact]

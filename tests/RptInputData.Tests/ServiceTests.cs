@@ -75,6 +75,7 @@ namespace RptInputData.Tests
 
             Assert.Equal("100-1:0 100-2:1 101-1:0 102-1:0", Keys(List("S1")));
             Assert.Equal("100-1:0 100-2:1", Keys(List("S1", "tsbDecideDate_RPID", "114/6/30")));
+            Assert.Empty(List("S1", "tsbDecideDate_RPID", "114-6-30"));
             Assert.Equal("100-2:1", Keys(List("S1", "SetupStatus_RPID", "1")));
             foreach (var key in new[] { "tsbApplyWordNum_RPID:W101", "tsbWorkUserNo_RPID:U101", "tsbTrustSubsidyName_RPID:Trust 101", "tsbPayeeName_RPID:Payee 101" })
                 Assert.Equal("101-1:0", Keys(List("S1", key.Split(':')[0], key.Split(':')[1])));

@@ -557,10 +557,9 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
                 if (hlkSelect != null)
                 {
-                    // The lazy ".+?" matches just one character after "=", so only the first digit
-                    // of an existing index is replaced; "&WIN=0" is removed so the link does not
-                    // count as a return from the window.
-                    Regex selectRegex = new Regex(@"selectedIndex=.+?");
+                    // An existing index is replaced up to the next "&"; "&WIN=0" is removed so the
+                    // link does not count as a return from the window.
+                    Regex selectRegex = new Regex(@"selectedIndex=[^&]*");
                     if (selectRegex.IsMatch(sUrl))
                     {
                         //Update the selectedIndex in url
@@ -577,7 +576,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
                     if (PageBar.PageIndex == 0)
                     {
-                        Regex pageRegex = new Regex(@"pageIndex=.+?");
+                        Regex pageRegex = new Regex(@"pageIndex=[^&]*");
                         if (pageRegex.IsMatch(UrlWithIndex)) UrlWithIndex = pageRegex.Replace(UrlWithIndex, "pageIndex=0");
 
                     }
