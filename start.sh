@@ -3,14 +3,14 @@
 # web application with fastcgi-mono-server4 behind nginx on 127.0.0.1:${PORT:-8080}.
 set -e
 ROOT=$(cd "$(dirname "$0")" && pwd)
-WEB=$ROOT/006_RptInputDataWeb/src
+WEB=$ROOT/RptInputData/Web
 PORT=${PORT:-8080}
 RUN=$ROOT/run/$PORT
 dotnet build -nologo -v q "$WEB/RptInputData.Web.csproj"
 mkdir -p "$WEB/App_Data" "$RUN"
 DB=$WEB/App_Data/RptInputData.db
 if [ ! -f "$DB" ]; then
-    sqlite3 "$DB" < "$ROOT/006_RptInputDataWeb/schema.sql"
+    sqlite3 "$DB" < "$ROOT/RptInputData/schema.sql"
     sqlite3 "$DB" < "$ROOT/stubs/sample.sql"
 fi
 sed -e "s#@PORT@#$PORT#g; s#@FCGI@#$((PORT + 1))#g; s#@WEB@#$WEB#g; s#@ROOT@#$ROOT#g; s#@RUN@#$RUN#g; s#@USER@#$(id -un)#g" "$ROOT/stubs/nginx.conf" > "$RUN/nginx.conf"

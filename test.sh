@@ -1,10 +1,10 @@
 #!/usr/bin/env bash
-# Builds all parts, starts the web application on a test port (start.sh), runs every test, stops it.
+# Builds the application, starts the web application on a test port (start.sh), runs every test, stops it.
 # The database is put back as it was before the tests wrote into it.
 set -e
 cd "$(dirname "$0")"
 export PORT=${TEST_PORT:-8090}
-DB=006_RptInputDataWeb/src/App_Data/RptInputData.db
+DB=RptInputData/Web/App_Data/RptInputData.db
 mkdir -p run
 rm -f run/saved.db
 [ -f $DB ] && cp $DB run/saved.db

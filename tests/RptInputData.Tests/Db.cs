@@ -20,14 +20,14 @@ namespace RptInputData.Tests
         {
             string path = Path.Combine(Path.GetTempPath(), "rpid-" + Guid.NewGuid().ToString("N") + ".db");
             Db db = new Db(path);
-            db.Exec(File.ReadAllText(Path.Combine(Root, "006_RptInputDataWeb", "schema.sql")));
+            db.Exec(File.ReadAllText(Path.Combine(Root, "RptInputData", "schema.sql")));
             return db;
         }
 
         /// <summary>The database of the started application.</summary>
         public static Db App()
         {
-            return new Db(Path.Combine(Root, "006_RptInputDataWeb", "src", "App_Data", "RptInputData.db"));
+            return new Db(Path.Combine(Root, "RptInputData", "Web", "App_Data", "RptInputData.db"));
         }
 
         public object Scalar(string pSql)
