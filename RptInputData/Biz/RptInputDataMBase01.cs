@@ -9,7 +9,7 @@ namespace RptInputData.Biz
     public class RptInputDataMBase01
     {
         /// <summary>
-        /// 表示用の高額介護合算データを取得する
+        /// 取得 RptInputData 的資料
         /// </summary>
         public DataTable getJoinData(
             int tmptsbYear, int tmptsbApplyNo, int tmptsbApplySeq, int tmptsbDecideNo, int

@@ -7,10 +7,7 @@ using RptInputData.Interface.Repository;
 #region tsbRptInputDataMRepository
 
 //*** 系統 ***//
-using RptInputData.Domain;
-using System.Data.SqlClient;
 using System.Collections.Generic; //enumerable
-using Core.Repository;
 using MyLibrary;
 
 

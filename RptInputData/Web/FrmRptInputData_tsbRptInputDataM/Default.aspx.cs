@@ -36,7 +36,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
         public ItsbRptInputDataMService _tsbRptInputDataMService { get; set; }
 
         [Dependency]
-        public IcodPlanCodeService _codePlanCodeService { get; set; }
+        public IcodPlanCodeService _codPlanCodeService { get; set; }
 
         [Dependency]
         public IcodDepartNameService _codDepartNameService { get; set; }
@@ -95,8 +95,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
             if (!IsPostBack)
             {
-                string _AppWordNo="";
-                _AppWordNo = Server.HtmlDecode(Request.QueryString["tsbApplyWordNum"]);
+                string _AppWordNo = Server.HtmlDecode(Request.QueryString["tsbApplyWordNum"]);
 
                 #region 查詢字號自動搜尋
                 //查詢字號自動搜尋
@@ -175,7 +174,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                         // "mod", indexing [0] throws.
                         string gMod = spMode.Where(x => x.Contains("mod")).ToList()[0];
                         if (gMod.Length > 0)
-                            Mod = gMod.Split('=')[1].ToString();
+                            Mod = gMod.Split('=')[1];
                     }
                 }
                 else
@@ -314,24 +313,23 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
             ddltsbPlanCode_RPID.Enabled = true;
             // StrFun.atoi converts the session year so it can be compared with codCodeVer; only
             // plan codes of the current year are listed.
-            int? tmpSelectYear = 0;
-            tmpSelectYear = StrFun.atoi(Session["default_Year"]);
+            int tmpSelectYear = StrFun.atoi(Session["default_Year"]);
 
-            var nCodePlanCode = _codePlanCodeService.SelectAllData().Where(x => x.codCodeVer == tmpSelectYear);
+            var nCodePlanCode = _codPlanCodeService.SelectAllData().Where(x => x.codCodeVer == tmpSelectYear);
 
             ddltsbPlanCode_RPID.Items.Add(new ListItem(".....", ""));
             foreach (codPlanCodeDTO item in nCodePlanCode)
             {
                 item.plnPlanName = "[" + item.plnPlanCode + "] " + item.plnPlanName;
-                ListItem itmeItem = new ListItem(item.plnPlanName, item.plnPlanCode);
+                ListItem listItem = new ListItem(item.plnPlanName, item.plnPlanCode);
                 // Only entries whose plnLevelEnd is 99 keep their own code as value; all others
                 // get "0", and level-2 entries are indented with a full-width space.
                 if (item.plnLevelEnd != 99)
-                    itmeItem.Value = "0";
+                    listItem.Value = "0";
                 else if (item.plnLevel == 2)
-                    itmeItem.Text = "　" + itmeItem.Text;
+                    listItem.Text = "　" + listItem.Text;
 
-                ddltsbPlanCode_RPID.Items.Add(itmeItem);
+                ddltsbPlanCode_RPID.Items.Add(listItem);
             }
 
             #endregion 經費來源代號
@@ -347,8 +345,8 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
             foreach (codDepartNameDTO item in nCodDepart)
             {
                 item.dptName = "[" + item.dptCode + "] " + item.dptName;
-                ListItem itmeItem = new ListItem(item.dptName, item.dptCode);
-                ddltsbWorkUnitNo_RPID.Items.Add(itmeItem);
+                ListItem listItem = new ListItem(item.dptName, item.dptCode);
+                ddltsbWorkUnitNo_RPID.Items.Add(listItem);
             }
             // Outside mode "2" the list starts on the user's own unit and, through PreRender,
             // stays locked there.
@@ -371,7 +369,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
                 this.txttsbDecideDate_RPID.Text = Session["default_Year"].ToString() + "/12/31";
             else
-                this.txttsbDecideDate_RPID.Text = ((CurrentTime.Year - 1911)).ToString() + "/" + CurrentTime.Month + "/" + CurrentTime.Day;
+                this.txttsbDecideDate_RPID.Text = (CurrentTime.Year - 1911).ToString() + "/" + CurrentTime.Month + "/" + CurrentTime.Day;
 
             #endregion 日期
 
@@ -476,7 +474,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                     string differentiateDateStr = "";
                     // The earliest allowed date is 1 January of the session year, e.g.
                     // "106/01/01", with month and day padded to two digits.
-                    if (Session["default_Year"].ToString() != ((CurrentTime.Year - 1911)).ToString())
+                    if (Session["default_Year"].ToString() != (CurrentTime.Year - 1911).ToString())
                     {
                         differentiateDateStr = Session["default_Year"].ToString() + "/" + differentiateDate.Month.ToString().PadLeft(2, '0') + "/" + differentiateDate.Day.ToString().PadLeft(2, '0');
                     }
@@ -504,8 +502,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                 string strErr = "資料查詢發生錯誤！" + Environment.NewLine;
                 if (ex.InnerException != null)
                 {
-                    Exception inner = ex.InnerException;
-                    strErr += DBConver.ToErrorMsg(inner.Message);
+                    strErr += DBConver.ToErrorMsg(ex.InnerException.Message);
                 }
                 else
                     strErr += DBConver.ToErrorMsg(ex.Message);
@@ -538,7 +535,6 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
         /// </summary>
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
         {
-            GridView sender2 = (GridView)sender;
             GridViewRow row = e.Row;
             tsbRptInputDataMDTO DataItem = row.DataItem as tsbRptInputDataMDTO;
 
@@ -594,9 +590,9 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                     strMod = "Edit";
                 // The tooltip carries the record key and mode joined by "_", e.g.
                 // "106_5_1_7_2_Edit".
-                string _tmpvalue = DataItem.tsbYear + "_" + DataItem.tsbApplyNo + "_" + DataItem.tsbApplySeq + "_" + DataItem.tsbDecideNo + "_" + DataItem.tsbDecideSeq + "_" + strMod;
+                string toolTip = DataItem.tsbYear + "_" + DataItem.tsbApplyNo + "_" + DataItem.tsbApplySeq + "_" + DataItem.tsbDecideNo + "_" + DataItem.tsbDecideSeq + "_" + strMod;
                 // Set Tool tip
-                row.SetControlToolTip(_tmpvalue.ToString());
+                row.SetControlToolTip(toolTip);
             }
         }
 
@@ -624,7 +620,6 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                     DateTime tmpAD = Convert.ToDateTime(tmpDate);
 
                     DateTime tmpTW;
-                    tmpTW = new DateTime();
                     // The return value of IsValidDateTime is ignored; on failure tmpTW is left as
                     // its default, and any parse error gives "".
                     DateTimeExt.IsValidDateTime(DateTimeExt.ToTaiwanCalendar(tmpAD), out tmpTW);

@@ -11,7 +11,6 @@ using Unity;
 using MyLibrary;
 using ToolsFun;
 
-using RptInputData.Domain;
 using RptInputData.Interface.Service;
 using tsbRptInputDataDtlT.Interface.Service;
 using tsbRptInputDataDtlT.Domain.DTOs;
@@ -139,7 +138,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
         public void ReLoad()
         {
             RptInputDataMBase01 cRptInputDataMBase01 = new RptInputDataMBase01();
-            DataTable dt_RptInputM = (DataTable)cRptInputDataMBase01.getJoinData(tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, tsbDecideSeq);
+            DataTable dt_RptInputM = cRptInputDataMBase01.getJoinData(tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, tsbDecideSeq);
             _tsbRptInputM = shareFunction01.DataToEntity.ToList<tsbRptInputDataMDTO>(dt_RptInputM).ToList().FirstOrDefault();
         }
 
@@ -164,13 +163,13 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
             Dictionary<string, string> tmpDI = new Dictionary<string, string>();
             Panel2.GetControlsValue(tmpDI);
 
-            if (string.IsNullOrEmpty(tmpDI["tsbShareOrgNameEdit"].ToString()))
+            if (string.IsNullOrEmpty(tmpDI["tsbShareOrgNameEdit"]))
             {
                 JavaScriptExt.Alert("分攤捐助款機關名稱未輸入");
                 return;
             }
 
-            if (this.Check_OrgName_Exist(tmpDI["tsbShareOrgNameEdit"].ToString()))
+            if (this.Check_OrgName_Exist(tmpDI["tsbShareOrgNameEdit"]))
             {
                 JavaScriptExt.Alert("分攤捐助款機關名稱已存在");
                 return;
@@ -188,8 +187,8 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
             _tmp_RptInputDtl.tsbApplySeq = tsbApplySeq;
             _tmp_RptInputDtl.tsbDecideNo = tsbDecideNo;
             _tmp_RptInputDtl.tsbDecideSeq = tsbDecideSeq;
-            _tmp_RptInputDtl.tsbShareOrgName = tmpDI["tsbShareOrgNameEdit"].ToString();
-            _tmp_RptInputDtl.tsbOtherNum = ToolsFun.StrFun.atoi(tmpDI["tsbOtherNum"].ToString());
+            _tmp_RptInputDtl.tsbShareOrgName = tmpDI["tsbShareOrgNameEdit"];
+            _tmp_RptInputDtl.tsbOtherNum = ToolsFun.StrFun.atoi(tmpDI["tsbOtherNum"]);
 
             tmp_RptInputDtl.Add(_tmp_RptInputDtl);
             // Compute_tsbOtherNumTot reads the list from ViewState, so it must run after the Add.
@@ -212,14 +211,14 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
             // The row to change is the one whose name matches the selected (non-edit) name box.
             // The key fields are always the page's own, so the name is what tells rows apart.
-            tsbRptInputDataDtlDTO _tmp_RptInputDtl = tmp_RptInputDtl.Where(x => x.tsbYear == tsbYear && x.tsbApplyNo == tsbApplyNo && x.tsbApplySeq == tsbApplySeq && x.tsbDecideNo == tsbDecideNo && x.tsbDecideSeq == tsbDecideSeq && x.tsbShareOrgName == tmpDI["tsbShareOrgName"].ToString()).FirstOrDefault();
+            tsbRptInputDataDtlDTO _tmp_RptInputDtl = tmp_RptInputDtl.Where(x => x.tsbYear == tsbYear && x.tsbApplyNo == tsbApplyNo && x.tsbApplySeq == tsbApplySeq && x.tsbDecideNo == tsbDecideNo && x.tsbDecideSeq == tsbDecideSeq && x.tsbShareOrgName == tmpDI["tsbShareOrgName"]).FirstOrDefault();
             if (_tmp_RptInputDtl == null)
             {
                 JavaScriptExt.Alert("尚未選擇要修改的項目");
                 return;
             }
 
-            if (string.IsNullOrEmpty(tmpDI["tsbShareOrgNameEdit"].ToString()))
+            if (string.IsNullOrEmpty(tmpDI["tsbShareOrgNameEdit"]))
             {
                 JavaScriptExt.Alert("分攤捐助款機關名稱未輸入");
                 return;
@@ -227,8 +226,8 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
             // When the name is unchanged, the row would match itself in the lookup, so the
             // duplicate check runs only when the name is actually being changed.
-            if (tmpDI["tsbShareOrgNameEdit"].ToString() !=tmpDI["tsbShareOrgName"].ToString()
-                &&this.Check_OrgName_Exist(tmpDI["tsbShareOrgNameEdit"].ToString()))
+            if (tmpDI["tsbShareOrgNameEdit"] !=tmpDI["tsbShareOrgName"]
+                &&this.Check_OrgName_Exist(tmpDI["tsbShareOrgNameEdit"]))
             {
                 JavaScriptExt.Alert("分攤捐助款機關名稱已存在");
                 return;
@@ -237,8 +236,8 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
             // This edits the object inside the ViewState list in place, so no write-back is
             // needed.
-            _tmp_RptInputDtl.tsbShareOrgName = tmpDI["tsbShareOrgNameEdit"].ToString();
-            _tmp_RptInputDtl.tsbOtherNum = ToolsFun.StrFun.atoi(tmpDI["tsbOtherNum"].ToString());
+            _tmp_RptInputDtl.tsbShareOrgName = tmpDI["tsbShareOrgNameEdit"];
+            _tmp_RptInputDtl.tsbOtherNum = ToolsFun.StrFun.atoi(tmpDI["tsbOtherNum"]);
 
             int otherNumTot = this.Compute_tsbOtherNumTot();
             TextBox txtOtherNumTot = FormView1.FindControl("txttsbOtherNumTot") as TextBox;
@@ -252,7 +251,7 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
 
             tmp_RptInputDtl = (List<tsbRptInputDataDtlDTO>)ViewState["tmp_RptInputDtl"];
 
-            tsbRptInputDataDtlDTO _tmp_RptInputDtl = tmp_RptInputDtl.Where(x => x.tsbYear == tsbYear && x.tsbApplyNo == tsbApplyNo && x.tsbApplySeq == tsbApplySeq && x.tsbDecideNo == tsbDecideNo && x.tsbDecideSeq == tsbDecideSeq && x.tsbShareOrgName == tmpDI["tsbShareOrgName"].ToString()).FirstOrDefault();
+            tsbRptInputDataDtlDTO _tmp_RptInputDtl = tmp_RptInputDtl.Where(x => x.tsbYear == tsbYear && x.tsbApplyNo == tsbApplyNo && x.tsbApplySeq == tsbApplySeq && x.tsbDecideNo == tsbDecideNo && x.tsbDecideSeq == tsbDecideSeq && x.tsbShareOrgName == tmpDI["tsbShareOrgName"]).FirstOrDefault();
             if (_tmp_RptInputDtl == null)
             {
                 JavaScriptExt.Alert("尚未選擇要修改的項目");
@@ -288,9 +287,9 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                     if (formStatus == "New")
                     {
 
-                        RptInputData.Domain.DTOs.tsbRptInputDataMDTO dto = this.GetData();
+                        tsbRptInputDataMDTO dto = this.GetData();
 
-                        List<RptInputData.Domain.DTOs.tsbRptInputDataMDTO> _DTOS = new List<RptInputData.Domain.DTOs.tsbRptInputDataMDTO>();
+                        List<tsbRptInputDataMDTO> _DTOS = new List<tsbRptInputDataMDTO>();
                         _DTOS.Add(dto);
                         _tsbRptInputDataMService.NewData(_DTOS);
 
@@ -322,9 +321,9 @@ namespace RptInputData.Web.FrmRptInputData_tsbRptInputDataM
                     }
                     else
                     {
-                        RptInputData.Domain.DTOs.tsbRptInputDataMDTO dto = this.GetData();
+                        tsbRptInputDataMDTO dto = this.GetData();
 
-                        List<RptInputData.Domain.DTOs.tsbRptInputDataMDTO> _DTOS = new List<RptInputData.Domain.DTOs.tsbRptInputDataMDTO>();
+                        List<tsbRptInputDataMDTO> _DTOS = new List<tsbRptInputDataMDTO>();
                         _DTOS.Add(dto);
                         _tsbRptInputDataMService.EditData(_DTOS, tsbDecideSeq, tsbApplyNo, tsbYear, tsbApplySeq, tsbDecideNo);
 
@@ -422,12 +421,12 @@ setTimeout(function(){
             }
         }
 
-        public RptInputData.Domain.DTOs.tsbRptInputDataMDTO GetData()
+        public tsbRptInputDataMDTO GetData()
         {
             Dictionary<string, string> tmpDI = new Dictionary<string, string>();
             FormView1.GetControlsValue(tmpDI);
 
-            RptInputData.Domain.DTOs.tsbRptInputDataMDTO _tsbRptInputDataM = new RptInputData.Domain.DTOs.tsbRptInputDataMDTO();
+            tsbRptInputDataMDTO _tsbRptInputDataM = new tsbRptInputDataMDTO();
             _tsbRptInputDataM.tsbYear = tsbYear;
             _tsbRptInputDataM.tsbApplyNo = tsbApplyNo;
             _tsbRptInputDataM.tsbApplySeq = tsbApplySeq;
@@ -436,8 +435,8 @@ setTimeout(function(){
 
             // The total is read from the read-only total box on the form. The add, modify and
             // delete handlers keep that box in step with the working list.
-            _tsbRptInputDataM.tsbOtherNumTot = ToolsFun.StrFun.atoi(tmpDI["tsbOtherNumTot"].ToString());
-            _tsbRptInputDataM.tsbSelfNum = ToolsFun.StrFun.atoi(tmpDI["tsbSelfNum"].ToString());
+            _tsbRptInputDataM.tsbOtherNumTot = ToolsFun.StrFun.atoi(tmpDI["tsbOtherNumTot"]);
+            _tsbRptInputDataM.tsbSelfNum = ToolsFun.StrFun.atoi(tmpDI["tsbSelfNum"]);
 
           
 
@@ -458,7 +457,7 @@ setTimeout(function(){
 
             foreach (var rptDtl in (List<tsbRptInputDataDtlDTO>)ViewState["tmp_RptInputDtl"])
             {
-                tmpOtherNumTot += ToolsFun.StrFun.atoi(rptDtl.tsbOtherNum);
+                tmpOtherNumTot += rptDtl.tsbOtherNum;
             }
             return tmpOtherNumTot;
         }
@@ -505,7 +504,7 @@ setTimeout(function(){
 ";
             JavaScriptExt.RegisterStartupJS("close", successJS);
         }
-        #region 扶助(其他補助)證明申告書 檢核
+        #region 資料檢核
 
         protected bool Check_Data()
         {
@@ -583,9 +582,9 @@ setTimeout(function(){
         {
             string[] tmpDateAry = tmpDate.ToString().Split('/');
             //防呆0001/01/01
-            if (tmpDateAry[0].Length == 4 && tmpDateAry[0].ToString() != "0001")
+            if (tmpDateAry[0].Length == 4 && tmpDateAry[0] != "0001")
             {
-                tmpDateAry[0] = (ToolsFun.StrFun.atoi(tmpDateAry[0].ToString()) - 1911).ToString();
+                tmpDateAry[0] = (ToolsFun.StrFun.atoi(tmpDateAry[0]) - 1911).ToString();
                 return tmpDateAry[0] + '/' + tmpDateAry[1] + '/' + tmpDateAry[2];
             }
             return "";
