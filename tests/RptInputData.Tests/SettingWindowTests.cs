@@ -36,7 +36,7 @@ namespace RptInputData.Tests
         public void LoadShowsTheItemsNamesCountsDatesAndDetailRows()
         {
             _db.Clear(9800);
-            _db.Item(9801, 1, "M1");
+            _db.Item(9801, 1, "W1");
             _db.Record(9801, 1);
 
             Open("Edit", 9801);
@@ -49,7 +49,7 @@ namespace RptInputData.Tests
         public void DetailRowsAreAddedModifiedAndDeletedWithTheTotalFollowing()
         {
             _db.Clear(9800);
-            _db.Item(9802, 1, "M2");
+            _db.Item(9802, 1, "W2");
             Open("New", 9802);
 
             _browser.Click("btnAddRptInputDataDtl", "txttsbShareOrgNameEdit", "Org A", "txttsbOtherNum", "100");
@@ -73,7 +73,7 @@ namespace RptInputData.Tests
         public void SaveChecksTheDatesThenStoresNewAndEditedRecords()
         {
             _db.Clear(9800);
-            _db.Item(9803, 1, "M3");
+            _db.Item(9803, 1, "W3");
             Open("New", 9803);
 
             _browser.Click("btnSave", "FormView1$txttsbEndDate", "114/6/30");
@@ -99,7 +99,7 @@ namespace RptInputData.Tests
         public void DeleteModeIsReadOnlyAndRemovesRecordAndDetailRows()
         {
             _db.Clear(9800);
-            _db.Item(9804, 1, "M4");
+            _db.Item(9804, 1, "W4");
             _db.Record(9804, 1);
             Assert.Equal("V", ListStatus(9804));
 
